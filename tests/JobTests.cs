@@ -24,8 +24,9 @@ public class JobTests
     {
         Program.Setup();
         Frames(5, KeyCode.Q);
-        Find(into).transform.position = new Vector3(-6, 0, 0);
-        Find(into).transform.localScale = new Vector3(1, 1, 1);
+        var box = Find(into).transform;
+        box.position = new Vector3(-6, 0, 0);
+        box.localScale = new Vector3(1, 1, 1);
         Frames(1, KeyCode.Space);
         Frames(5);
         return Find("Target");
