@@ -28,17 +28,17 @@ public class ObjectPlacer : MonoBehaviour
         // Check if the second object prefab is assigned and place it
         if (objectToPlaceSecondPrefab != null)
         {
-            float secondX = Random.Range(2f, 5f); // Random X offset between 2 and 5
+            float secondXOffset = Random.Range(2f, 5f); // Random X offset between 2 and 5
             float secondXPosition = 0;
             if (firstObjectInstance != null)
             {
                 // Place the second object that offset to the left of the first object, kept between 0 and 8.5
-                secondXPosition = Mathf.Clamp(firstObjectInstance.transform.position.x - secondX, 0, 8.5f);
+                secondXPosition = Mathf.Clamp(firstObjectInstance.transform.position.x - secondXOffset, 0, 8.5f);
             }
             else
             {
                 // If the first object is not placed, place the second object at a random position
-                secondXPosition = Random.Range(0, 8.5f - secondX);
+                secondXPosition = Random.Range(0, 8.5f - secondXOffset);
             }
 
             GameObject secondObject = Instantiate(objectToPlaceSecondPrefab, new Vector3(secondXPosition, 5, 0), Quaternion.identity);
