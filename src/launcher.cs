@@ -149,7 +149,7 @@ public class launcher : MonoBehaviour
             Vector3 force = transform.right * launchSpeed * projectileTypes[currentProjectileIndex].weight;
 
             // Apply size to the projectile
-            projectile.GetComponent<Transform>().localScale *= projectileTypes[currentProjectileIndex].size;
+            projectile.transform.localScale *= projectileTypes[currentProjectileIndex].size;
 
             // Pass the launch velocity on if the projectile has the Projectile component
             Projectile projectileComponent = projectile.GetComponent<Projectile>();
