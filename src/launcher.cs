@@ -144,9 +144,9 @@ public class launcher : MonoBehaviour
         if (canLaunch)
         {
             GameObject projectile = Instantiate(projectileTypes[currentProjectileIndex].prefab, firePoint.position, firePoint.rotation);
-            // Force grows with weight, so a weight of 2 at power 0.5 gives a speed of 1 along the
+            // Speed grows with weight, so a weight of 2 at power 0.5 gives a speed of 1 along the
             // launcher's facing.
-            Vector3 force = transform.right * launchSpeed * projectileTypes[currentProjectileIndex].weight;
+            Vector3 velocity = transform.right * launchSpeed * projectileTypes[currentProjectileIndex].weight;
 
             // Apply size to the projectile
             projectile.transform.localScale *= projectileTypes[currentProjectileIndex].size;
@@ -155,7 +155,7 @@ public class launcher : MonoBehaviour
             Projectile projectileComponent = projectile.GetComponent<Projectile>();
             if (projectileComponent != null)
             {
-                projectileComponent._velocity = force;
+                projectileComponent._velocity = velocity;
             }
             // Blocks further shots until ResetLaunch runs; the name passed to Invoke must match
             // that method exactly.
